@@ -33,7 +33,7 @@ namespace Service
         /// Watches only LastWrite in the config folder; the settings file name is filtered in
         /// New_Config_Trigger.
         /// </summary>
-        private static FileSystemWatcher mobjConfigFileWatcher = new FileSystemWatcher(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + @"\" + Common.APP_NAME + @"\Config\") { NotifyFilter = NotifyFilters.LastWrite };
+        private static FileSystemWatcher mobjConfigFileWatcher = new FileSystemWatcher(Common.CONFIG_PATH) { NotifyFilter = NotifyFilters.LastWrite };
 
         public Service()
         {
@@ -76,7 +76,7 @@ namespace Service
                 // settings before scanning, so a reload after a config save starts from fresh
                 // values.
                 AppProperties<Settings>.Settings.Default.TaskList.RemoveAll(objTask => !objTask.IsActive);
-                AppProperties<Settings>.Settings.Default.SourcePathList.RemoveAll(strPath => !Directory.Exists(strPath) || !Common.IsPathLocal(strPath));
+                AppProperties<Settings>.Settings.Default.SourcePathList = AppProperties<Settings>.Settings.Default.SourcePathList.Where(strPath => Directory.Exists(strPath) && Common.IsPathLocal(strPath)).ToList();
 
                 if (AppProperties<Settings>.Settings.Default.TaskList.Count > 0)
                 {

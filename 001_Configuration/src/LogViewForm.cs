@@ -5,6 +5,7 @@ using System.Windows.Forms;
 
 using Configuration.Resources;
 using Processing;
+using Settings = Processing.AppProperties<Processing.Settings>.Settings;
 
 namespace Configuration
 {

@@ -1371,17 +1371,17 @@ namespace Configuration
                 if (mblnChangesPending)
                 {
                     lblServiceStatus.Text = Strings.MsgChangesNotEffective;
-                    lblServiceStatus.Image = new Bitmap(Resources.YellowLed);
+                    lblServiceStatus.Image = new Bitmap(Properties.Resources.YellowLed);
                 }
                 else if (AppProperties<Settings>.Settings.Default.ServiceIsActive)
                 {
                     lblServiceStatus.Text = Strings.MsgServiceIsActive;
-                    lblServiceStatus.Image = new Bitmap(Resources.GreenLed);
+                    lblServiceStatus.Image = new Bitmap(Properties.Resources.GreenLed);
                 }
                 else
                 {
                     lblServiceStatus.Text = Strings.MsgServiceIsStopped;
-                    lblServiceStatus.Image = new Bitmap(Resources.RedLed);
+                    lblServiceStatus.Image = new Bitmap(Properties.Resources.RedLed);
                 }
             }
         }

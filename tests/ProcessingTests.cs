@@ -283,18 +283,5 @@ namespace Tests
 			Common.ClearLogFile();
 			Assert.Empty(Common.GetLogFileContent());
 		}
-
-		private string MakeZip(string astrRelative, string astrEntry)
-		{
-			string strZip = Path.Combine(mstrRoot, astrRelative);
-			using (ZipArchive objZip = ZipFile.Open(strZip, ZipArchiveMode.Create))
-			{
-				using (StreamWriter objWriter = new StreamWriter(objZip.CreateEntry(astrEntry).Open()))
-				{
-					objWriter.Write("content");
-				}
-			}
-			return strZip;
-		}
 	}
 }

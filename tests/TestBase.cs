@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Processing;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -65,6 +69,59 @@ namespace Tests
 				colAdded.AddRange(colFile.GetRange(intCount, colFile.Count - intCount));
 			}
 			return colAdded;
+		}
+
+		protected string MakeZip(string astrRelative, string astrEntry)
+		{
+			string strZip = Path.Combine(mstrRoot, astrRelative);
+			using (ZipArchive objZip = ZipFile.Open(strZip, ZipArchiveMode.Create))
+			{
+				using (StreamWriter objWriter = new StreamWriter(objZip.CreateEntry(astrEntry).Open()))
+				{
+					objWriter.Write("content");
+				}
+			}
+			return strZip;
+		}
+		/// <summary>
+		/// A control or field of a form, by its name in the form's code.
+		/// </summary>
+		protected static T Field<T>(object aobjForm, string astrName)
+		{
+			return (T)aobjForm.GetType().GetField(astrName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(aobjForm);
+		}
+
+		protected static void Click(object aobjForm, string astrName)
+		{
+			object objControl = Field<object>(aobjForm, astrName);
+			if (objControl is ToolStripItem)
+			{
+				((ToolStripItem)objControl).PerformClick();
+			}
+			else
+			{
+				// Raised as a click does, also on a tab page or a form not shown.
+				typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(objControl, new object[] { EventArgs.Empty });
+			}
+		}
+
+		/// <summary>
+		/// Acts on the next modal form whose type is named so (a message box included) once it shows.
+		/// </summary>
+		protected static void OnDialog(string astrTypeName, Action<Form> aobjAction)
+		{
+			Timer objTimer = new Timer { Interval = 50 };
+			objTimer.Tick += (sender, e) =>
+			{
+				Form frmDialog = Application.OpenForms.Cast<Form>().FirstOrDefault(frmOpen => frmOpen.GetType().Name == astrTypeName && frmOpen.Visible);
+				if (frmDialog != null)
+				{
+					objTimer.Stop();
+					objTimer.Dispose();
+					aobjAction(frmDialog);
+				}
+			};
+			objTimer.Start();
 		}
 
 		public virtual void Dispose()

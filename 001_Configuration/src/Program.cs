@@ -73,6 +73,7 @@ namespace Configuration
                         Application.EnableVisualStyles();
                         Application.SetCompatibleTextRenderingDefault(false);
                         Application.Run(new MainForm());
+                        Common.DumpLogToFile();
                     }
                 }
                 else

@@ -24,21 +24,12 @@ namespace Configuration
 		#region Control events
 		private void btnAdd_Click(object sender, EventArgs e)
 		{
-			using (FolderBrowserDialog objDialog = new FolderBrowserDialog { Description = Strings.MsgSelectFolder })
-			{
-				if (objDialog.ShowDialog() == DialogResult.OK && !this.lstSourcePath.Items.Contains(objDialog.SelectedPath))
-				{
-					this.lstSourcePath.Items.Add(objDialog.SelectedPath);
-				}
-			}
+			AddSourcePath(this.lstSourcePath);
 		}
 
 		private void btnRemove_Click(object sender, EventArgs e)
 		{
-			if (this.lstSourcePath.SelectedIndex >= 0)
-			{
-				this.lstSourcePath.Items.RemoveAt(this.lstSourcePath.SelectedIndex);
-			}
+			RemoveSourcePath(this.lstSourcePath);
 		}
 
 		private void btnOK_Click(object sender, EventArgs e)
@@ -46,6 +37,30 @@ namespace Configuration
 			AppProperties<Settings>.Settings.Default.SourcePathList = this.lstSourcePath.Items.Cast<string>().ToList();
 			this.DialogResult = DialogResult.OK;
 			this.Close();
+		}
+		#endregion
+
+		#region Internal Methods
+		/// <summary>
+		/// Adds a folder chosen in a folder browser, once; the wizard's list uses it too.
+		/// </summary>
+		internal static void AddSourcePath(ListBox alstSourcePath)
+		{
+			using (FolderBrowserDialog objDialog = new FolderBrowserDialog { Description = Strings.MsgSelectFolder })
+			{
+				if (objDialog.ShowDialog() == DialogResult.OK && !alstSourcePath.Items.Contains(objDialog.SelectedPath))
+				{
+					alstSourcePath.Items.Add(objDialog.SelectedPath);
+				}
+			}
+		}
+
+		internal static void RemoveSourcePath(ListBox alstSourcePath)
+		{
+			if (alstSourcePath.SelectedIndex >= 0)
+			{
+				alstSourcePath.Items.RemoveAt(alstSourcePath.SelectedIndex);
+			}
 		}
 		#endregion
 

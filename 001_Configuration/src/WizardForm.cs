@@ -33,21 +33,12 @@ namespace Configuration
 		#region Control events
 		private void btnAddSource_Click(object sender, EventArgs e)
 		{
-			using (FolderBrowserDialog objDialog = new FolderBrowserDialog { Description = Strings.MsgSelectFolder })
-			{
-				if (objDialog.ShowDialog() == DialogResult.OK && !this.lstSourcePath.Items.Contains(objDialog.SelectedPath))
-				{
-					this.lstSourcePath.Items.Add(objDialog.SelectedPath);
-				}
-			}
+			SourcePathForm.AddSourcePath(this.lstSourcePath);
 		}
 
 		private void btnRemoveSource_Click(object sender, EventArgs e)
 		{
-			if (this.lstSourcePath.SelectedIndex >= 0)
-			{
-				this.lstSourcePath.Items.RemoveAt(this.lstSourcePath.SelectedIndex);
-			}
+			SourcePathForm.RemoveSourcePath(this.lstSourcePath);
 		}
 
 		/// <summary>

@@ -143,16 +143,23 @@ namespace Processing
 					{
 						// The entries are placed as if extracted into a folder of their own.
 						string strFolder = Path.GetTempPath();
-						using (IArchive objArchive = ArchiveFactory.Open(GetArchiveVolumes(strFile)))
+						try
 						{
-							foreach (IArchiveEntry objEntry in objArchive.Entries.Where(objEntry => !objEntry.IsDirectory))
+							using (IArchive objArchive = ArchiveFactory.Open(GetArchiveVolumes(strFile)))
 							{
-								string strEntry = Path.Combine(strFolder, objEntry.Key);
-								if (IsMatch(aobjTask, strEntry, objEntry.Size, strFolder))
+								foreach (IArchiveEntry objEntry in objArchive.Entries.Where(objEntry => !objEntry.IsDirectory))
 								{
-									colPreview.Add(new PreviewPair(objEntry.Key, GetDestinationFile(aobjTask, strEntry, strFolder), objFile.File.Name));
+									string strEntry = Path.Combine(strFolder, objEntry.Key);
+									if (IsMatch(aobjTask, strEntry, objEntry.Size, strFolder))
+									{
+										colPreview.Add(new PreviewPair(objEntry.Key, GetDestinationFile(aobjTask, strEntry, strFolder), objFile.File.Name));
+									}
 								}
 							}
+						}
+						catch (Exception)
+						{
+							// An archive that can't be read is left out, as ProcessFile leaves it in place.
 						}
 					}
 				}

@@ -33,7 +33,7 @@ namespace Processing
 				}
 			}
 
-			public static string FileName
+			private static string FileName
 			{
 				get { return Path.Combine(Common.CONFIG_PATH, typeof(T).Name.ToLower() + ".xml"); }
 			}

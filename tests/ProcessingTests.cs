@@ -145,7 +145,8 @@ namespace Tests
 			string strLocked = MakeZip("src/locked.zip", "other.avi");
 			File.SetAttributes(strLocked, FileAttributes.ReadOnly);
 			string strBroken = MakeFile("src/broken.zip", 10);
-			AddTask("Videos", "avi", Path.Combine(mstrRoot, "dst"));
+			string strNextVolume = MakeFile("src/film.part2.rar", 10);
+			AddTask("Everything", "", Path.Combine(mstrRoot, "dst"));
 
 			List<FileDirInfo> colAdded = Dispatch(strSource);
 
@@ -156,8 +157,10 @@ namespace Tests
 			Assert.False(File.Exists(strZip));
 			Assert.True(File.Exists(strLocked));
 			Assert.True(File.Exists(strBroken));
+			Assert.True(File.Exists(strNextVolume));
 			Common.DumpLogToFile();
 			Assert.Contains(Common.GetLogFileContent(), strLine => strLine.StartsWith("[2]") && strLine.Contains(strBroken));
+			Assert.DoesNotContain(Common.GetLogFileContent(), strLine => strLine.Contains(strNextVolume));
 			foreach (FileDirInfo objAdded in colAdded)
 			{
 				Processing.Action.ClearSourcePath(objAdded.File.DirectoryName, Path.GetTempPath());

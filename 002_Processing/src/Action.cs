@@ -62,15 +62,15 @@ namespace Processing
 					return;
 				}
 
-				string strDestination = GetDestinationFile(objTask, astrFile, astrSourcePath);
+				string strDestination = astrFile;
 
 				if (objTask.Action == FileAction.Delete)
 				{
-					strDestination = astrFile;
 					DeleteFile(astrFile);
 				}
 				else
 				{
+					strDestination = GetDestinationFile(objTask, astrFile, astrSourcePath);
 					if (File.Exists(strDestination))
 					{
 						switch (objSettings.ActionOnDuplicate)

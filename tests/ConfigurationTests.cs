@@ -76,7 +76,9 @@ namespace Tests
 			AppProperties<FormSettings>.Settings.ReLoad();
 			Assert.False(Settings.TaskList[0].IsActive);
 			Assert.Equal(new System.Drawing.Size(600, 450), AppProperties<FormSettings>.Settings.Default.FormSize);
-			Assert.Equal(new System.Drawing.Size(600, 450), OpenMainForm().Size);
+			MainForm frmReopened = OpenMainForm();
+			Assert.Equal(new System.Drawing.Size(600, 450), frmReopened.Size);
+			frmReopened.Close();
 		}
 
 		[Fact]

@@ -121,6 +121,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void MainForm_HelpOpensTheShippedHelpFile()
+		{
+			Settings.FirstRun = false;
+			Settings.CheckNewVersion = false;
+			MainForm frmMain = OpenMainForm();
+
+			// Without the file, Help shows its missing-file message instead of opening it.
+			Assert.True(File.Exists(Common.HELP_FULLPATH_FILENAME));
+			// Mono cannot open a document here (README), so the opening itself throws.
+			Assert.Throws<System.ComponentModel.Win32Exception>(() => Click(frmMain, "mnuHelp"));
+			frmMain.Close();
+		}
+
+		[Fact]
 		public void LogViewForm_ListsTheLogByLevelAndClearsIt()
 		{
 			Common.DumpLogToFile();

@@ -36,7 +36,7 @@ namespace Processing
 		public static readonly string CONFIG_PATH = Directory.CreateDirectory(Path.Combine(DATA_PATH, "Config")).FullName;
 		public static readonly string LOG_FILE = Path.Combine(DATA_PATH, "Events.log");
 		public static readonly string BACKUP_BIN_PATH = Path.Combine(DATA_PATH, "Backup");
-		public static readonly string HELP_FULLPATH_FILENAME = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Help.chm");
+		public static readonly string HELP_FULLPATH_FILENAME = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Help.html");
 		public const string SETTINGS_FILENAME = "settings.xml";
 		public const string BACKUP_BIN_DAY_FORMAT = "yyyyMMdd";
 		public const string DOS_COMMAND_INTERPRETER = "cmd.exe";

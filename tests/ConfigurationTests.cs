@@ -153,10 +153,20 @@ namespace Tests
 			Assert.Equal(new[] { "two", "three" }, lsvLog.Items.Cast<ListViewItem>().Select(objItem => objItem.SubItems[2].Text));
 			OnDialog("MessageBoxForm", frmMessage => frmMessage.DialogResult = DialogResult.Yes);
 			Click(frmLog, "btnClearLog");
+			Field<ComboBox>(frmLog, "cboLogFilter").SelectedIndex = 2;
+			Assert.Empty(lsvLog.Items);
+			Common.WriteToLog("four", LogLevel.ERROR);
+			Common.DumpLogToFile();
+			Click(frmLog, "btnRefresh");
+			Assert.Single(lsvLog.Items);
+			// Emptied by another program, the file shows no row after a refresh.
+			Common.ClearLogFile();
+			Click(frmLog, "btnRefresh");
+			Assert.Empty(lsvLog.Items);
 			frmLog.Close();
 
 			Assert.Empty(Common.GetLogFileContent());
-			Assert.Equal(LogLevel.Medium, Settings.LogFilter);
+			Assert.Equal(LogLevel.ERROR, Settings.LogFilter);
 			Assert.True(frmLog.SettingsHasChanged);
 		}
 

@@ -46,6 +46,8 @@ namespace Tests
 				Thread.Sleep(100);
 			}
 			Assert.False(File.Exists(strLock));
+			// What was logged just before the stop is written too.
+			Assert.Contains(Common.GetLogFileContent(), strLine => strLine.Contains("d.txt"));
 		}
 
 		private static void Run(string astrFile, string astrArguments)

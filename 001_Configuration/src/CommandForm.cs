@@ -257,6 +257,7 @@ namespace Configuration
             {
                 txtExecutable.Text = openFileDialog.FileName;
             }
+            openFileDialog.Dispose();
         }
 
         private void btnInsertTag_Click(object sender, EventArgs e)

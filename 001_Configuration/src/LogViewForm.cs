@@ -179,9 +179,9 @@ namespace Configuration
 			// Confirm that the user wishes to continue.
 			if (MessageBox.Show(Strings.MsgConfirmation, Strings.TitleClearLog, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
 			{
-				// Rows are removed before the file is cleared. The cached lines in mcolLogLine
-				// stay as they are.
+				// Rows and cached lines are removed before the file is cleared.
 				this.lsvLogView.Items.Clear();
+				this.mcolLogLine.Clear();
 				Common.ClearLogFile();
 			}
 		}
@@ -195,8 +195,7 @@ namespace Configuration
 		/// <param name="e">A system generated object containing details about the event being called.</param>
 		private void btnRefresh_Click(object sender, EventArgs e)
 		{
-			// If the file now holds no lines, DisplayLogLines returns early and the current rows
-			// stay.
+			// If the file now holds no lines, DisplayLogLines leaves the list empty.
 			this.mcolLogLine = Common.GetLogFileContent();
 			this.DisplayLogLines();
 		}
@@ -356,6 +355,11 @@ namespace Configuration
 				}
 
 				this.cboLogFilter.Enabled = true;
+			}
+			else
+			{
+				// With no lines, no row stays from an earlier display.
+				this.lsvLogView.Items.Clear();
 			}
 		}
 		#endregion

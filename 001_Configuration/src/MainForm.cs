@@ -764,6 +764,8 @@ namespace Configuration
         {
             // Set delayed messages.
             objStatusTimer = new System.Timers.Timer(Common.WELCOME_STATUS_DELAY);
+            // Elapsed is raised on the window's thread, which owns the status label.
+            objStatusTimer.SynchronizingObject = this;
             objStatusTimer.Elapsed += new System.Timers.ElapsedEventHandler(_timer_Elapsed);
             objStatusTimer.Enabled = true;
             objStatusTimer.Start();
@@ -1368,6 +1370,8 @@ namespace Configuration
         {
             if (!mblnResizing)
             {
+                // The replaced LED bitmap is released below.
+                Image objOldImage = lblServiceStatus.Image;
                 if (mblnChangesPending)
                 {
                     lblServiceStatus.Text = Strings.MsgChangesNotEffective;
@@ -1383,6 +1387,8 @@ namespace Configuration
                     lblServiceStatus.Text = Strings.MsgServiceIsStopped;
                     lblServiceStatus.Image = new Bitmap(Properties.Resources.RedLed);
                 }
+                if (objOldImage != null)
+                    objOldImage.Dispose();
             }
         }
 

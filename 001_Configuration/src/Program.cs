@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Security.Principal;
+using System.Text.RegularExpressions;
 using Processing;
 using Configuration.Forms;
 namespace Configuration
@@ -38,9 +39,9 @@ namespace Configuration
                     ProcessStartInfo info = new ProcessStartInfo();
                     info.Verb = "runas";
                     info.FileName = Application.ExecutablePath;
-                    // Arguments are joined with plain spaces, so an argument that contained spaces
-                    // reaches the elevated instance split into several.
-                    info.Arguments = string.Join(" ", Environment.GetCommandLineArgs().Skip(1).ToArray());
+                    // Each argument is quoted, its quotes and the backslashes before them escaped, so
+                    // it reaches the elevated instance whole.
+                    info.Arguments = string.Join(" ", Environment.GetCommandLineArgs().Skip(1).Select(strArg => "\"" + Regex.Replace(Regex.Replace(strArg, @"(\\*)""", @"$1$1\"""), @"(\\+)$", "$1$1") + "\"").ToArray());
                     try
                     {
                         // A declined elevation prompt throws here; it is swallowed so the program
@@ -147,8 +148,8 @@ namespace Configuration
                                 Processing.Action.ClearSourcePath(sourcePath);
                             }
                         }
-                        // The log is written once at the end of a batch run, so an exception
-                        // before this point leaves it unwritten.
+                        // The log is written once at the end of a batch run; after an exception
+                        // the catch below writes it.
                         Common.DumpLogToFile();
                     }
                     #endregion
@@ -159,6 +160,7 @@ namespace Configuration
             {
                 // Any failure in either mode ends in the error dialog rather than an unhandled
                 // crash.
+                Common.DumpLogToFile();
                 new ErrorForm(err).ShowDialog();
             }
         }

@@ -21,6 +21,7 @@ namespace Service
         /// full timeout; FileProcessing resets it on entry and sets it on exit.
         /// </summary>
         private static ManualResetEvent mobjStopTrigger = new ManualResetEvent(true);
+        private static Thread mobjLogThread;
         /// <summary>
         /// Guards mcolFileToProcess across the watcher callbacks, the scan and the processing
         /// thread; every WaitOne here is paired with a Release on the same path.
@@ -67,7 +68,8 @@ namespace Service
         {
             mblnServiceIsActive = true;
 
-            new Thread(LogUpdating).Start();
+            mobjLogThread = new Thread(LogUpdating);
+            mobjLogThread.Start();
 
             // Start regular service process (check for files to move)
             try
@@ -104,6 +106,8 @@ namespace Service
                 }
 
                 //# Watch out for config file changes.
+                // Detached first, so each reload leaves one handler attached.
+                mobjConfigFileWatcher.Changed -= new FileSystemEventHandler(New_Config_Trigger);
                 mobjConfigFileWatcher.Changed += new FileSystemEventHandler(New_Config_Trigger);
                 mobjConfigFileWatcher.EnableRaisingEvents = true;
             }
@@ -117,13 +121,22 @@ namespace Service
         {
             mblnServiceIsActive = false;
 
+            // The watchers are released; StartServiceProcess creates new ones.
             foreach (FileSystemWatcher objFileWatcher in mcolFileWatcher)
+            {
                 objFileWatcher.EnableRaisingEvents = false;
+                objFileWatcher.Dispose();
+            }
+            mcolFileWatcher.Clear();
 
             mobjConfigFileWatcher.EnableRaisingEvents = false;
             // Waits up to the timeout for the processing thread to leave its loop; the wait
             // returns on timeout even if the thread is still working.
             mobjStopTrigger.WaitOne(Common.SERVICE_STOP_TIMEOUT);
+            // The logging thread ends before a restart starts the next one, and what it had not
+            // written yet is written now.
+            mobjLogThread.Join();
+            Common.DumpLogToFile();
         }
 
         private static void New_File_Trigger(Object sender, FileSystemEventArgs e)
@@ -179,25 +192,26 @@ namespace Service
         {
             if (e.Name.ToLower() == Common.SETTINGS_FILENAME)
                 if (e.ChangeType == WatcherChangeTypes.Created || e.ChangeType == WatcherChangeTypes.Changed)
-                {
-                    Timer objTimer;
-
-                    // One timer per file path: each further save event restarts it, so the reload
-                    // runs once, 200 ms after the last write.
-                    if (mcolConfigTimer.ContainsKey(e.FullPath))
-                        objTimer = mcolConfigTimer[e.FullPath];
-                    else
+                    lock (mcolConfigTimer)
                     {
-                        // Timer to cover the specific config file save process, settings.xml is changed several times
-                        objTimer = new Timer() { Interval = 200, AutoReset = false };
-                        mcolConfigTimer.Add(e.FullPath, objTimer);
+                        Timer objTimer;
 
-                        objTimer.Elapsed += new ElapsedEventHandler(Config_Single_Trigger);
+                        // One timer per file path: each further save event restarts it, so the reload
+                        // runs once, 200 ms after the last write.
+                        if (mcolConfigTimer.ContainsKey(e.FullPath))
+                            objTimer = mcolConfigTimer[e.FullPath];
+                        else
+                        {
+                            // Timer to cover the specific config file save process, settings.xml is changed several times
+                            objTimer = new Timer() { Interval = 200, AutoReset = false };
+                            mcolConfigTimer.Add(e.FullPath, objTimer);
+
+                            objTimer.Elapsed += new ElapsedEventHandler(Config_Single_Trigger);
+                        }
+
+                        objTimer.Stop();
+                        objTimer.Start();
                     }
-
-                    objTimer.Stop();
-                    objTimer.Start();
-                }
         }
 
         private static void Config_Single_Trigger(Object sender, ElapsedEventArgs e)
@@ -208,7 +222,9 @@ namespace Service
             StartServiceProcess();
 
             // The fired timer is dropped so the next save of the same file creates a fresh one.
-            mcolConfigTimer.Remove(mcolConfigTimer.First(a => a.Value == sender as Timer).Key);
+            lock (mcolConfigTimer)
+                mcolConfigTimer.Remove(mcolConfigTimer.First(a => a.Value == sender as Timer).Key);
+            ((Timer)sender).Dispose();
         }
 
         public static bool IsInListToProcess(string astrFile)
@@ -227,6 +243,12 @@ namespace Service
                     try
                     {
                         mobjFileListLock.WaitOne();
+                        // The queue may have emptied since the unlocked check above.
+                        if (mcolFileToProcess.Count == 0)
+                        {
+                            mobjFileListLock.Release();
+                            continue;
+                        }
                         // Copies the head item and removes it under the lock, so the file is
                         // processed outside the lock without blocking new arrivals.
                         FileDirInfo objFile = new FileDirInfo(new FileInfo(mcolFileToProcess[0].File.FullName), mcolFileToProcess[0].SourcePath);

@@ -299,6 +299,9 @@ namespace Configuration
 		/// <summary>Display the lines in the private collection in the file viewer.</summary>
 		private void DisplayLogLines()
 		{
+			// Clear any existing content, also when there is no line to display.
+			this.lsvLogView.Items.Clear();
+
 			// Verify that there are lines to display.
 			if (this.mcolLogLine.Count > 0)
 			{
@@ -306,8 +309,6 @@ namespace Configuration
 
 				this.cboLogFilter.Enabled = false;
 
-				// Clear any existing content.
-				this.lsvLogView.Items.Clear();
 				Regex objLogLine = new Regex(Common.LOG_LINE_REGEX);
 				String strLanguageCode = "en";
 				// Falls back to the "en" severity names when the current culture has none.
@@ -355,11 +356,6 @@ namespace Configuration
 				}
 
 				this.cboLogFilter.Enabled = true;
-			}
-			else
-			{
-				// With no lines, no row stays from an earlier display.
-				this.lsvLogView.Items.Clear();
 			}
 		}
 		#endregion

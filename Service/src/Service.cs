@@ -100,7 +100,7 @@ namespace Service
                             mcolFileWatcher.Add(objFileWatcher);
                             // Only Created is handled; renames and writes into existing files do
                             // not queue anything here.
-                            mcolFileWatcher[mcolFileWatcher.Count - 1].Created += new FileSystemEventHandler(New_File_Trigger);
+                            objFileWatcher.Created += new FileSystemEventHandler(New_File_Trigger);
                         }
                     }
                 }

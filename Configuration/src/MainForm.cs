@@ -766,7 +766,7 @@ namespace Configuration
             objStatusTimer = new System.Timers.Timer(Common.WELCOME_STATUS_DELAY);
             // Elapsed is raised on the window's thread, which owns the status label.
             objStatusTimer.SynchronizingObject = this;
-            objStatusTimer.Elapsed += new System.Timers.ElapsedEventHandler(_timer_Elapsed);
+            objStatusTimer.Elapsed += new System.Timers.ElapsedEventHandler(objStatusTimer_Elapsed);
             objStatusTimer.Enabled = true;
             objStatusTimer.Start();
 
@@ -781,7 +781,7 @@ namespace Configuration
                 AppProperties<Settings>.Settings.Save();
             }
         }
-        private void _timer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
+        private void objStatusTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
             UpdateStatusBar();
             // The timer fires only once: it is stopped after the first status refresh.
@@ -861,7 +861,7 @@ namespace Configuration
         }
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            AppProperties<FormSettings>.Settings.Default.FormMaximized = (WindowState == FormWindowState.Maximized) ? true : false;
+            AppProperties<FormSettings>.Settings.Default.FormMaximized = WindowState == FormWindowState.Maximized;
             // These come from Move/Resize, which only record them while not maximized. A maximized
             // window therefore reopens restored at its last normal bounds.
             AppProperties<FormSettings>.Settings.Default.FormLocation = mpntLastLocation;
@@ -1415,7 +1415,7 @@ namespace Configuration
                                 // wins.
                                 if (new Regex(Common.REGEX_VERSION_LINK).IsMatch(link.Value))
                                 {
-                                    mstrDownloadLink = link.Value.ToString();
+                                    mstrDownloadLink = link.Value;
                                     break;
                                 }
                             }
@@ -1445,9 +1445,9 @@ namespace Configuration
             // found. Exceptions are not caught here and reach MainForm_Load.
             using (WebResponse objWebResponse = WebRequest.Create(Common.NEW_VERSION_FEATURES_LINK).GetResponse())
             {
-                using (Stream strResponseStream = objWebResponse.GetResponseStream())
+                using (Stream objResponseStream = objWebResponse.GetResponseStream())
                 {
-                    using (StreamReader objStreamReader = new StreamReader(strResponseStream))
+                    using (StreamReader objStreamReader = new StreamReader(objResponseStream))
                     {
                         strVersionTable = objStreamReader.ReadToEnd();
                     }

@@ -239,10 +239,10 @@ namespace Configuration
             {
                 // For a root such as "c:\" this gives null, and Directory.Exists(null) is false,
                 // so the fallback folder is used.
-                var str = Path.GetDirectoryName(this.txtExecutable.Text.Trim());
-                if (Directory.Exists(str))
+                var strFolder = Path.GetDirectoryName(this.txtExecutable.Text.Trim());
+                if (Directory.Exists(strFolder))
                 {
-                    openFileDialog.InitialDirectory = str;
+                    openFileDialog.InitialDirectory = strFolder;
                 }
                 else
                 {
@@ -283,7 +283,7 @@ namespace Configuration
                 MessageBox.Show(Strings.MsgEmptyExecutable, Strings.TitleCommand, MessageBoxButtons.OK,
                                 MessageBoxIcon.Hand);
             }
-            else if (Processing.Common.EXECUTE_PLACE_HOLDERS.Any<string>(new Func<string, bool>(this.txtArguments.Text.ToUpper().Contains)))
+            else if (Processing.Common.EXECUTE_PLACE_HOLDERS.Any(this.txtArguments.Text.ToUpper().Contains))
             {
                 // Matching upper-cases the arguments and checks every list entry, not only those
                 // offered in the menu. Placeholder arguments have no values to substitute during a
@@ -306,9 +306,8 @@ namespace Configuration
                     MessageBox.Show(Strings.MsgTestWorking, Strings.TitleCommand, MessageBoxButtons.OK,
                                     MessageBoxIcon.Asterisk);
                 }
-                catch (Exception exception)
+                catch (Exception ex)
                 {
-                    var ex = exception;
                     // A null inner exception formats as empty text.
                     MessageBox.Show(string.Format(Strings.MsgTestCommandError, ex.Message, ex.InnerException),
                                     Strings.TitleCommand, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);

@@ -115,12 +115,8 @@ namespace Configuration.Forms
             this.lblLnkBugReport.Text = Processing.Common.BUG_REPORT_LINK;
             // Shows the message, then the full ToString text, which repeats the message and adds
             // the type and stack trace.
-            this.txtErrorText.Text = string.Format("{1} {2}", new object[]
-                {
-                    Strings.TitleError,
-                    this.mobjException.Message,
-                    this.mobjException.ToString()
-                });
+            this.txtErrorText.Text = string.Format("{1} {2}", Strings.TitleError, this.mobjException.Message,
+                this.mobjException.ToString());
             this.picErrorImage.Image = SystemIcons.Error.ToBitmap();
         }
 
